@@ -52,9 +52,7 @@ namespace KnmDpconBD
             catch (TimeoutException ex)
             {
                 InicializaServer();
-                object resTemp = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (resTemp == null) return DBNull.Value;
-                else return resTemp;
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
             catch (Exception ex)
             {
@@ -492,11 +490,7 @@ namespace KnmDpconBD
             catch (TimeoutException ex)
             {
                 InicializaServer();
-                var temp = (object[])pDataIN;
-                object[] data;
-                var result = com.EjecutarSQL(temp, out data, out pStError);
-                pDataOUT = data;
-                return result;
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
             }
             //+++++ llamada servicio ++++++
             catch (Exception ex)

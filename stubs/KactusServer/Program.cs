@@ -32,7 +32,7 @@ namespace KactusServer
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public static TcpListener Start(int port, int idleSeconds)
+        public static TcpListener Start(int port, int idleSeconds, int replyDelaySeconds = 0)
         {
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
@@ -41,7 +41,7 @@ namespace KactusServer
                 while (true)
                 {
                     var cliente = listener.AcceptTcpClient();
-                    new Thread(() => Atender(cliente, idleSeconds)) { IsBackground = true }.Start();
+                    new Thread(() => Atender(cliente, idleSeconds, replyDelaySeconds)) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();
             return listener;
@@ -51,7 +51,7 @@ namespace KactusServer
 
         #region Framing
 
-        private static void Atender(TcpClient cliente, int idleSeconds)
+        private static void Atender(TcpClient cliente, int idleSeconds, int replyDelaySeconds)
         {
             var sesion = new Sesion();
             var encoder = new BinaryMessageEncodingBindingElement().CreateMessageEncoderFactory().CreateSessionEncoder();
@@ -76,6 +76,7 @@ namespace KactusServer
                                 stream.ReadExactly(mensaje, 0, tamano);
                                 var peticion = encoder.ReadMessage(new ArraySegment<byte>(mensaje, 0, tamano), buffers);
                                 var respuesta = encoder.WriteMessage(Despachar(sesion, peticion), int.MaxValue, buffers);
+                                Thread.Sleep(replyDelaySeconds * 1000);
                                 stream.WriteByte(0x06);
                                 EscribirTamano(stream, respuesta.Count);
                                 stream.Write(respuesta.Array, respuesta.Offset, respuesta.Count);

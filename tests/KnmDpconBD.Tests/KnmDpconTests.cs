@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.ServiceModel;
 using System.Threading;
 using KactusServer;
 using Xunit;
@@ -120,6 +122,13 @@ namespace KnmDpconBD.Tests
 
             var ex = Assert.Throws<COMException>(() => dpcon.AS_GetRecords("NO_EXISTE", -1, out recsOut, 0, "", ref parametros, ref ownerData));
             Assert.Equal("Proveedor desconocido: NO_EXISTE", ex.Message);
+
+            var lento = Conectar(Puerto_de(Program.Start(0, 0, 1)), "admin");
+            var canal = (IContextChannel)typeof(KnmDpcon).GetField("com", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lento);
+            canal.OperationTimeout = TimeSpan.FromMilliseconds(200);
+            ex = Assert.Throws<COMException>(() => lento.AS_ApplyUpdates("LENTO", new object[] { "una vez" }, 0, out errores, ref ownerData));
+            Assert.EndsWith(Inactividad, ex.Message);
+            Assert.Equal(new object[] { "una vez" }, dpcon.AS_GetRecords("LENTO", -1, out recsOut, 0, null, ref parametros, ref ownerData));
             dpcon.Dispose();
         }
 
