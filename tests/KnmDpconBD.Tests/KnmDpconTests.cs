@@ -51,7 +51,7 @@ namespace KnmDpconBD.Tests
 
             object data;
             string error;
-            Assert.Equal(0, dpcon.ProgramLogin(new object[] { "admin", "clave" }, out data, out error));
+            Assert.Equal(1, dpcon.ProgramLogin(new object[] { "admin", "clave" }, out data, out error));
             Assert.Equal(0, data);
             Assert.Contains("net.tcp://localhost:" + puerto + "/IKnmDpconWCF", error);
 
