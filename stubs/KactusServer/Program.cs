@@ -149,7 +149,7 @@ namespace KactusServer
                     escritor.WriteEndElement();
                 }));
             }
-            catch (FaultException ex)
+            catch (Exception ex)
             {
                 respuesta = Message.CreateMessage(peticion.Version, new FaultCode("Receiver"), ex.Message, "http://www.w3.org/2005/08/addressing/soap/fault");
             }

@@ -165,6 +165,7 @@ namespace KnmDpconBD.Tests
             dpcon.BuscarPathProgramaArreglo(new object[] { "NOMINA", "CARGOS" }, "", "A", "admin", out data);
             Assert.Equal(new object[] { "NOMINA.exe", "CARGOS.exe" }, data);
             Assert.Equal(2, dpcon.GenerarRMT(entrada));
+            Assert.Throws<COMException>(() => dpcon.GenerarRMT(null));
             Assert.Equal(0, dpcon.EjecutarSQL(entrada, out data, out error));
             Assert.Equal(entrada, data);
             Assert.Equal(0, dpcon.Procesar(entrada, out data, out error));
