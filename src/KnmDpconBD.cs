@@ -24,9 +24,9 @@ namespace KnmDpconBD
 
         private string g_Txterror;
 
-        private string g_valueA;
+        private string g_servidor;
 
-        private string g_valueB;
+        private string g_puerto;
 
 
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
@@ -584,7 +584,7 @@ namespace KnmDpconBD
         #region manejo de sesion
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_puerto);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
@@ -602,12 +602,12 @@ namespace KnmDpconBD
 
         #region IKnmDpcon Members
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStServidor, string pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = pStServidor;
+            g_puerto = pStPuerto;
 
-            var multiBinding = new ServiceWrapper<IKnmDpconWCF>(valueA, valueB);
+            var multiBinding = new ServiceWrapper<IKnmDpconWCF>(pStServidor, pStPuerto);
 
             com = multiBinding.Channel;
         }
@@ -641,7 +641,7 @@ namespace KnmDpconBD
     [Guid("CD0E3A42-BF8E-45B2-8401-BA23C29300F6")]
     public interface IKnmDpcon
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string pStServidor, string pStPuerto);
 
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
 
