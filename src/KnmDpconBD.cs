@@ -409,8 +409,7 @@ namespace KnmDpconBD
             try
             {
                 var temp = (object[])pDataIN;
-                var result = com.GenerarRMT(temp);
-                return result;
+                return com.GenerarRMT(temp);
             }
             catch (FaultException ex)
             {
@@ -607,9 +606,7 @@ namespace KnmDpconBD
             g_servidor = pStServidor;
             g_puerto = pStPuerto;
 
-            var multiBinding = new ServiceWrapper<IKnmDpconWCF>(pStServidor, pStPuerto);
-
-            com = multiBinding.Channel;
+            com = new ServiceWrapper<IKnmDpconWCF>(pStServidor, pStPuerto).Channel;
         }
 
         #endregion
